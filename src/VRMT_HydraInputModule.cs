@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component, holding no behaviour.
+/// </summary>
+public class VRMT_HydraInputModule : MonoBehaviour {
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing beyond the wand pose.
+/// </summary>
+public class VRMT_VRcadeHandComponents : VRMT_WandComponents { }

@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+using System.Collections;
+
+public class VRMT_WorldConsole : MonoBehaviour {
+	
+	const bool DebugLog = true;
+	
+	public GameObject container;
+	
+	public enum LogType
+	{
+	    Log,
+	    Error,
+	    Warning,
+	}
+	
+	static VRMT_WorldConsole me;
+	static Text consoleText;
+	
+	public float delay = 2f;
+	
+	void Awake()
+	{
+		me = this;
+		consoleText = GetComponent<Text>();
+		consoleText.text = string.Empty;
+		
+		container.SetActive(false);
+	}
+	
+	/// <summary>
+	/// Always goes to the Unity log; the on-screen text is updated only when a console instance
+	/// exists.
+	/// </summary>
+	public static void Log(string message, Object target = null, LogType logType = LogType.Log)
+	{
+		Debug.Log("WC.Log: " + message + (target != null ? " (on " + target.name : string.Empty), target);
+		
+		if (!me) return;
+		
+		consoleText.text += "\n" + message;
+		
+		// While the console is visible, pending hide coroutines are stopped and the text is shown
+		// again.
+		if (me.container.activeSelf)
+		{
+			if (VRMT_AudioController.me)
+				VRMT_AudioController.me.consoleMessage.Play();
+			
+			me.StopAllCoroutines();
+			me.GetComponent<Text>().enabled = true;
+		}
+	}
+	
+	public static void LogError(string message, Object target = null)
+	{
+		Log(message, target, LogType.Error);
+	}
+	
+	IEnumerator HideAfterDelay()
+	{
+		yield return new WaitForSeconds(delay);
+		GetComponent<Text>().enabled = false;
+	}
+	
+	public static void Clear()
+	{
+		consoleText.text = string.Empty;
+	}
+	
+	public static void Toggle()
+	{
+		me.container.SetActive(!me.container.activeSelf);
+	}
+}
