@@ -146,7 +146,7 @@ public class VRMT_2014_9_FigAndOculusConnectDemoSequence: VRMT_DemoSequence
     var button = args.button;
 
     if (waitingForFunc[WaitForPropPanelOpen] && button.action == "togglePalette" && 
-      button.objectParameters[0] == button.vrmtInterface.propPalette)
+      button.objectParameters[0] == button.vrmtInterface.propPalette.gameObject)
     {
       NextMessage();
       waitingForFunc[WaitForPropPanelOpen] = false;
@@ -163,7 +163,7 @@ public class VRMT_2014_9_FigAndOculusConnectDemoSequence: VRMT_DemoSequence
       waitingForFunc[WaitForPropChange] = false;
     }
     else if (waitingForFunc[WaitForToolPanelOpen] && button.action == "togglePalette" &&
-      button.objectParameters[0] == button.vrmtInterface.toolPalette)
+      button.objectParameters[0] == button.vrmtInterface.toolPalette.gameObject)
     {
       NextMessage();
       waitingForFunc[WaitForToolPanelOpen] = false;
@@ -175,7 +175,7 @@ public class VRMT_2014_9_FigAndOculusConnectDemoSequence: VRMT_DemoSequence
       waitingForFunc[WaitForSelectMoveTool] = false;
     }
     else if (waitingForFunc[WaitForSettingsPanelOpen] && button.action == "togglePalette" &&
-      button.objectParameters[0] == button.vrmtInterface.toolSettingsPalette)
+      button.objectParameters[0] == button.vrmtInterface.toolSettingsPalette.gameObject)
     {
       NextMessage();
       waitingForFunc[WaitForSettingsPanelOpen] = false;

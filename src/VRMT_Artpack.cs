@@ -1,3 +1,4 @@
+using Artpack;
 using UnityEngine;
 using System.Collections.Generic;
 

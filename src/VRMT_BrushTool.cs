@@ -38,6 +38,8 @@ public class VRMT_BrushTool : VRMT_Tool {
     public override void DoTool_VRcade(VRMT_VRcadeHandComponents vrcadeComponents) {
         base.DoTool_VRcade(vrcadeComponents);
 
+        // VRcade components carry no controller, so a fixed pressure is used as for optical input.
+        DoTool_Core(vrcadeComponents, .1f);
     }
 
     public override void DoTool_Optical(VRMT_LeapComponents leapComponents) {

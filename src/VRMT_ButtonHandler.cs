@@ -88,6 +88,9 @@ public class VRMT_ButtonHandler
 			{
 				Debug.LogError("Palettes to switch to must have the VRMT_UIPalette MB.", go);
 			}
+
+			if (button.vrmtInterface && go == button.vrmtInterface.toolSettingsPalette.gameObject)
+				button.vrmtInterface.settingsPanelOpen = go.activeSelf;
 			
 			if (go == VRMT_UIController.me.optionsPalette && VRMT_FloatingInterface.me)
 			{

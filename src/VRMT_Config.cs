@@ -2,7 +2,7 @@ using UnityEngine;
 using System.IO;
 
 public class VRMT_Config {
-	const DataSource source = DataSource.Local;
+	const DataSource source = DataSource.LocalFile;
 	public static bool ConfigLoaded { get; private set; }
 
 	public static bool IsHost { get; private set; }

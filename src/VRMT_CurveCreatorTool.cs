@@ -8,8 +8,36 @@ public class VRMT_CurveCreatorTool : VRMT_SpraybeamTool {
     public bool cast = true;
     public float curvePointSize = .05f;
     private bool shouldDo;
+    CurveObject editingCurve;
 
+    /// <summary>
+    /// While held after a press started a curve, adds a point each time the aim has moved more
+    /// than distanceBetweenBlobs from the last one.
+    /// </summary>
     public override void DoTool_Wand(VRMT_WandComponents components) {
+        if (curvePoints.Count == 0) { return; }
+
+        Vector3? point = GetCurvePointPosition(components);
+        if (point.HasValue && (point.Value - curvePoints[curvePoints.Count - 1]).magnitude > distanceBetweenBlobs) {
+            AddCurvePoint(point.Value);
+        }
+    }
+
+    /// <summary>
+    /// With cast the point goes where the tool's ray hits, and none is made when it hits nothing;
+    /// otherwise it goes at the hand.
+    /// </summary>
+    Vector3? GetCurvePointPosition(VRMT_WandComponents components) {
+        if (!cast) { return components.handTrans.position; }
+        if (Physics.Raycast(components.handTrans.position, components.handTrans.forward, out hit, seekDistance, raycastsOn)) {
+            return hit.point;
+        }
+        return null;
+    }
+
+    void AddCurvePoint(Vector3 position) {
+        curvePoints.Add(position);
+        CreateCurvePoint(ref editingCurve, position);
     }
 
     /// <summary>
@@ -22,8 +50,18 @@ public class VRMT_CurveCreatorTool : VRMT_SpraybeamTool {
         lastDragPosition = null;
     }
 
+    /// <summary>
+    /// A press starts a new curve with its first point.
+    /// </summary>
     public override void DoToolDown_Sixense(VRMT_SixenseHandComponents components) {
         base.DoToolDown_Sixense(components);
+
+        Vector3? point = GetCurvePointPosition(components);
+        if (!point.HasValue) { return; }
+
+        editingCurve = new GameObject("Curve").AddComponent<CurveObject>();
+        editingCurve.curveMat = curveMaterial;
+        AddCurvePoint(point.Value);
     }
 
     /// <summary>

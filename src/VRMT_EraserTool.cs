@@ -18,20 +18,20 @@ public class VRMT_EraserTool : VRMT_Tool {
 
         if (Time.time - lastErasedTime < eraseDelay) { return; }
 
-        AudioSource.PlayClipAtPoint(VRMT_AudioController.eraserClip, bq.transform.position, VRMT_AudioController.eraserVolume);
+        AudioSource.PlayClipAtPoint(VRMT_AudioController.eraserClip, hit.transform.position, VRMT_AudioController.eraserVolume);
         
         CurveObject editingCurve = null;
-        VRMT_CurveControlPointEntity vccpe = bq.collider.gameObject.GetComponent<VRMT_CurveControlPointEntity>();
+        VRMT_CurveControlPointEntity vccpe = hit.collider.gameObject.GetComponent<VRMT_CurveControlPointEntity>();
         if (vccpe) { editingCurve = vccpe._curve ; }
 
-        VRMT_Span spanToErase = bq.collider.gameObject.GetComponent<VRMT_Span>();
+        VRMT_Span spanToErase = hit.collider.gameObject.GetComponent<VRMT_Span>();
         // Span links are undone before the object is destroyed, so neighbours stop pointing at it.
         if (spanToErase) { spanToErase.startEntity.EraseSpan(); }
         
-        VRMT_SpanPointEntity vscpe = bq.collider.gameObject.GetComponent<VRMT_SpanPointEntity>();
+        VRMT_SpanPointEntity vscpe = hit.collider.gameObject.GetComponent<VRMT_SpanPointEntity>();
         if (vscpe) { vscpe.EraseSpanPoint(); }
 
-        Destroy(bq.collider.gameObject);
+        Destroy(hit.collider.gameObject);
         // The curve is rebuilt after the point is removed. Destroy takes effect at frame end, so
         // the rebuild may still see the point.
         if (editingCurve != null) { editingCurve.UpdateCurve(); }

@@ -12,7 +12,7 @@ public class VRMT_ExtrudeSpanTool : VRMT_Tool {
     protected override void DoToolDownAndHit_Core(VRMT_InputComponents components) {
         base.DoToolDownAndHit_Core(components);
         
-        VRMT_Span spanHit = bq.collider.GetComponent<VRMT_Span>();
+        VRMT_Span spanHit = hit.collider.GetComponent<VRMT_Span>();
         if (spanHit == null) { return; }
 
         // The start point, its collider and the next point are all needed for the offset and the

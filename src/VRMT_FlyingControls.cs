@@ -70,6 +70,8 @@ public class VRMT_FlyingControls : MonoBehaviour {
 
 	void OnDisable () {
 		Enabled = false;
+		VRMT_Player.characterController.enabled = true;
+		VRMT_Player.ovrPlayerController.enabled = true;
 	}
 
 	void Update () {

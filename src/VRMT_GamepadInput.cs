@@ -29,6 +29,21 @@ public class VRMT_GamepadInput : VRMT_HardwareInput {
 		};
 	}
 
+	/// <summary>
+	/// Drives the selected tool from the A button the way the mouse drives it: down, held, up, and
+	/// the display when idle.
+	/// </summary>
 	void Update() {
+		if (!VRMT_GameController.gamepadConnected) { return; }
+
+		if (Input.GetButtonDown(GamepadA)) {
+			assumedInterface.SelectedTool.DoToolDown_Gamepad(gamepadComponents);
+		} else if (Input.GetButton(GamepadA)) {
+			assumedInterface.SelectedTool.DoTool_Gamepad(gamepadComponents);
+		} else if (Input.GetButtonUp(GamepadA)) {
+			assumedInterface.SelectedTool.DoToolUp();
+		} else {
+			assumedInterface.SelectedTool.DoToolDisplay_Gamepad(gamepadComponents);
+		}
 	}
 }

@@ -26,7 +26,7 @@ public class VRMT_GraphicsSettings : MonoBehaviour {
 		}
 		VRMT_UIController.UpdateShadowSetting();
 		// Needs Start to have run first, since me is null until then.
-		me.mainLight.shadows = ShadowSetting;
+		me.mainLight.shadows = (LightShadows)ShadowSetting;
 	}
 
 }

@@ -15,7 +15,7 @@ public class VRMT_HMDInput : VRMT_HardwareInput {
 	}
 
 	/// <summary>
-	/// Gaze hovers a button; a click counts only in the frame the gaze first lands on a new button.
+	/// Gaze hovers a button; a click counts in any frame the gaze rests on it.
 	/// </summary>
 	private void HandleHMDInput() {
 		// check if we're pointing at a button to hover over it
@@ -34,6 +34,7 @@ public class VRMT_HMDInput : VRMT_HardwareInput {
 
 					// hover over the new one
 					be.SetHovered (true);
+				}
 
 					// The HMD can still use the Sixense wands!
 
@@ -51,7 +52,6 @@ public class VRMT_HMDInput : VRMT_HardwareInput {
 					if (Input.GetButtonDown ("Fire1")) { // This also lumps in "Gamepad A" which is the A button; right now, can be used as what the "click" does
                         VRMT_ButtonHandler.HandleButton(be, State.On);
 					}
-				}
 			}
 		} else if (this.lastButton != null) { // not hovering any button anymore
 			lastButton.SetHovered (false);

@@ -25,6 +25,10 @@ public class VRMT_HMDPositionalWalkingController : MonoBehaviour {
 		poseOrientationCenter = headPose.orientation;
 	}
 
+	void Awake () {
+		OVRManager.display.RecenteredPose += OnRecenteredPose;
+	}
+
 	void OnEnable () {
 		VRMT_Player.ovrPlayerController.enabled = true;
 		VRMT_Player.characterController.enabled = true;

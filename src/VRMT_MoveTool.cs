@@ -186,6 +186,18 @@ public class VRMT_MoveTool : VRMT_Tool {
             firstAttemptedPos = attemptedPos;
         }
         
+        // A prop with limited axes stays within its limits, and on the side of the player it started
+        // on, at least minWallToPlayerDistance away.
+        if (propSettings && propSettings.AnyAxisConstrained) {
+            attemptedPos = propSettings.GetConstrainedPosition(selectedTrans.position, attemptedPos);
+            Vector3 player = VRMT_Player.playerTransform.position;
+            if (propSettings.constrainXMovement) {
+                attemptedPos.x = entityXBeyondPlayer ? Mathf.Max(attemptedPos.x, player.x + minWallToPlayerDistance) : Mathf.Min(attemptedPos.x, player.x - minWallToPlayerDistance);
+            } else if (propSettings.constrainZMovement) {
+                attemptedPos.z = entityZBeyondPlayer ? Mathf.Max(attemptedPos.z, player.z + minWallToPlayerDistance) : Mathf.Min(attemptedPos.z, player.z - minWallToPlayerDistance);
+            }
+        }
+
         if (selectedTrans.GetComponent<VRMT_Span>()) {
             // A span only slides along its own right axis, starting from where it stood. Motion in
             // other directions is dropped.
@@ -227,7 +239,7 @@ public class VRMT_MoveTool : VRMT_Tool {
                 break;
             case RotationStyle.Yaw: 
                 // Only the yaw of the combined rotation is kept, so the object stays upright.
-                selectedTrans.rotation = Quaternion.Euler(0, (startingObjectRotation * (startingHandRotation * Quaternion.Inverse(components.Rotation))).eulerAngles.y, 0);
+                selectedTrans.rotation = Quaternion.Euler(0, (components.Rotation * Quaternion.Inverse(startingHandRotation) * startingObjectRotation).eulerAngles.y, 0);
                 break;
         }
     }

@@ -50,6 +50,7 @@ public class VRMT_WorldConsole : MonoBehaviour {
 			
 			me.StopAllCoroutines();
 			me.GetComponent<Text>().enabled = true;
+			me.StartCoroutine(me.HideAfterDelay());
 		}
 	}
 	

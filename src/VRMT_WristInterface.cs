@@ -42,9 +42,8 @@ public class VRMT_WristInterface : VRMT_Interface
 			return;
 		}
 		
-		// Always starts from the left wrist, so it requires the left wrist instance to have run
-		// Init.
-		lineRenderer.SetPosition(0, leftWristInterface.transform.position);
+		// Starts from this wrist.
+		lineRenderer.SetPosition(0, transform.position);
 		lineRenderer.SetPosition(1, point);
 	}
 }

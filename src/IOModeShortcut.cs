@@ -1,0 +1,5 @@
+public enum IOModeShortcut {
+	None,
+	VR,
+	ScreenAndMouse
+}

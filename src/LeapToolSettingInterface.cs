@@ -1,0 +1,4 @@
+public enum LeapToolSettingInterface {
+	SingleButton,
+	Joystick3D
+}

@@ -1,0 +1,5 @@
+public enum State {
+	On,
+	Off,
+	INVALID
+}

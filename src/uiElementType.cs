@@ -1,0 +1,5 @@
+public enum uiElementType {
+	Undefined,
+	Bool,
+	Enum
+}
