@@ -91,8 +91,9 @@ static class Program
 			case "button": Input.SetButton(c[1], c[2] == "down"); break;
 			case "click":
 				Input.SetMousePosition(Camera.main.WorldToScreenPoint(Target(c, 1)));
+				// Down for a frame, then a pause as long as a hand takes between two clicks.
 				Input.SetMouseButton(0, true); Frames(1);
-				Input.SetMouseButton(0, false); Frames(1);
+				Input.SetMouseButton(0, false); Frames(8);
 				break;
 			case "aim":
 				Transform cam = Camera.main.transform;
@@ -153,7 +154,7 @@ static class Program
 		}
 	}
 
-	/// <summary>A point: three numbers, or the name of an object (the rest of the line up to a number).</summary>
+	/// <summary>A point: three numbers, or the name of an object (the longest run of words that names one).</summary>
 	static Vector3 Target(string[] c, int at)
 	{
 		float x;
@@ -167,14 +168,22 @@ static class Program
 		float x;
 		if (float.TryParse(c[at], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
 			return 3;
-		int n = 1;
-		while (at + n < c.Length && !float.TryParse(c[at + n], NumberStyles.Float, CultureInfo.InvariantCulture, out x))
-			n++;
-		return n;
+		for (int n = c.Length - at; n > 1; n--)
+			if (TryFind(string.Join(" ", c, at, n)) != null)
+				return n;
+		return 1;
 	}
 
 	/// <summary>An object by name, or by a path of names split by '/'.</summary>
 	static GameObject Find(string path)
+	{
+		GameObject go = TryFind(path);
+		if (go == null)
+			throw new ArgumentException("no object " + path);
+		return go;
+	}
+
+	static GameObject TryFind(string path)
 	{
 		string[] names = path.Split('/');
 		GameObject go = EngineHost.Find(names[0]);
@@ -183,8 +192,6 @@ static class Program
 			Transform child = go.transform.FindChild(names[i]);
 			go = child ? child.gameObject : null;
 		}
-		if (go == null)
-			throw new ArgumentException("no object " + path);
 		return go;
 	}
 
@@ -211,9 +218,9 @@ static class Program
 		if (!t.gameObject.activeSelf)
 			return;
 		var line = new StringBuilder();
-		line.Append(' ', depth * 2).Append(t.name).Append(' ').Append(t.position);
+		line.Append(' ', depth * 2).Append(t.name).Append(' ').Append(V(t.position));
 		if (t.localScale != Vector3.one)
-			line.Append(" scale ").Append(t.localScale);
+			line.Append(" scale ").Append(V(t.localScale));
 		Text text = t.GetComponent<Text>();
 		if (text)
 			line.Append(" text \"").Append(text.text.Replace("\n", "\\n")).Append(text.enabled ? "\"" : "\" hidden");
@@ -228,10 +235,15 @@ static class Program
 			Print(child, depth + 1);
 	}
 
+	static string V(Vector3 v)
+	{
+		return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", v.x, v.y, v.z);
+	}
+
 	static void Status()
 	{
 		Transform player = VRMT_Player.playerTransform;
-		Console.WriteLine("Status: player " + player.position + " yaw " + player.rotation.eulerAngles.y.ToString("0.0", CultureInfo.InvariantCulture) + (VRMT_Player.Flying ? " flying" : " walking"));
+		Console.WriteLine("Status: player " + V(player.position) + " yaw " + player.rotation.eulerAngles.y.ToString("0.0", CultureInfo.InvariantCulture) + (VRMT_Player.Flying ? " flying" : " walking"));
 		Console.WriteLine("Status: cursor " + (Screen.showCursor ? "shown" : "hidden") + (Screen.lockCursor ? " locked" : ""));
 		Console.WriteLine("Status: skybox " + (RenderSettings.skybox ? RenderSettings.skybox.name : "none"));
 		Console.WriteLine("Status: hands " + (VRMT_Player.me.handsMaterial.mainTexture ? VRMT_Player.me.handsMaterial.mainTexture.name : "none"));
