@@ -9,7 +9,7 @@ public class StartTests
 		Assert.Contains("\"sceneToLoad\":\"vrmt-scene.json.txt\"", run.Read("vrmt-config.json.txt"));
 		run.Has("Didn't find a config file");
 		run.Has("Status: hands Robot Hands");
-		run.Has("Status: Floating Interface tool 2 prop 1");
+		run.Has("Status: Floating Interface tool 0 prop 1");
 		Assert.Contains("playing", run.Lines("Stone Pack music")[1]);
 		run.Has("Stone Arch");
 		run.HasNot("Forest Hut");
