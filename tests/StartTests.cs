@@ -10,7 +10,7 @@ public class StartTests
 		run.Has("Didn't find a config file");
 		run.Has("Status: hands Robot Hands");
 		run.Has("Status: Floating Interface tool 0 prop 1");
-		Assert.Contains("playing", run.Lines("Stone Pack music")[1]);
+		Assert.Contains("playing", run.Lines("Stone Pack music")[0]);
 		run.Has("Stone Arch");
 		run.HasNot("Forest Hut");
 	}
