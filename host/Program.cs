@@ -230,6 +230,9 @@ static class Program
 		Renderer renderer = t.GetComponent<Renderer>();
 		if (renderer && renderer.sharedMaterial)
 			line.Append(renderer.enabled ? " material " : " hidden material ").Append(renderer.sharedMaterial.name);
+		LineRenderer ray = t.GetComponent<LineRenderer>();
+		if (ray && ray.positionCount > 1)
+			line.Append(" line ").Append(V(ray.GetPosition(0))).Append(" to ").Append(V(ray.GetPosition(ray.positionCount - 1)));
 		Console.WriteLine(line);
 		foreach (Transform child in t)
 			Print(child, depth + 1);
