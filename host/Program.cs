@@ -230,6 +230,8 @@ static class Program
 		Renderer renderer = t.GetComponent<Renderer>();
 		if (renderer && renderer.sharedMaterial)
 			line.Append(renderer.enabled ? " material " : " hidden material ").Append(renderer.sharedMaterial.name);
+		if (Mathf.Abs(t.rotation.w) < 0.99999f)
+			line.Append(" rotation ").Append(V(t.rotation.eulerAngles));
 		Console.WriteLine(line);
 		foreach (Transform child in t)
 			Print(child, depth + 1);
