@@ -233,6 +233,8 @@ static class Program
 		LineRenderer ray = t.GetComponent<LineRenderer>();
 		if (ray && ray.positionCount > 1)
 			line.Append(" line ").Append(V(ray.GetPosition(0))).Append(" to ").Append(V(ray.GetPosition(ray.positionCount - 1)));
+		if (Mathf.Abs(t.rotation.w) < 0.99999f)
+			line.Append(" rotation ").Append(V(t.rotation.eulerAngles));
 		Console.WriteLine(line);
 		foreach (Transform child in t)
 			Print(child, depth + 1);

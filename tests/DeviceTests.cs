@@ -182,7 +182,7 @@ public class DeviceTests
 		run.Has("Leap Push Button (0.35, 1.50, 1.50) material Screen Selected");
 		run.Has("Leap Fist Button (-0.10, 1.50, 1.50) material Screen Normal");
 		Assert.Equal(new[] { "Leap Forward Button(Clone) (0.30, 1.45, 1.21) material Blank", "Leap Forward Button(Clone) (0.50, 1.35, 1.21) material Blank" },
-			run.Lines("Leap Forward Button(Clone) ("));
+			run.Lines("Leap Forward Button(Clone) (").Select(l => l.Substring(0, l.IndexOf(" rotation"))));
 		Assert.Single(run.Lines("  Crate(Clone) (0.50, 0.00, 10.53)"));
 		run.Has("Host: no object Leap Forward Button(Clone)");
 	}
