@@ -2,9 +2,9 @@
 using UnityEngine;
 
 public class MouseLook : MonoBehaviour {
-	public float sensitivity = 15f;
+	const float Sensitivity = 15f;
 
 	void Update() {
-		transform.rotation = Quaternion.Euler(0f, Input.GetAxis("Mouse X") * sensitivity, 0f) * transform.rotation * Quaternion.Euler(-Input.GetAxis("Mouse Y") * sensitivity, 0f, 0f);
+		transform.rotation = Quaternion.Euler(0f, Input.GetAxis("Mouse X") * Sensitivity, 0f) * transform.rotation * Quaternion.Euler(-Input.GetAxis("Mouse Y") * Sensitivity, 0f, 0f);
 	}
 }

@@ -6,9 +6,8 @@ using UnityEngine;
 public class OVRPlayerController : MonoBehaviour {
 	const float FallSpeed = 10f;
 
-	bool skipMouseRotation;
-
-	public void SetSkipMouseRotation(bool skip) { skipMouseRotation = skip; }
+	// It turns by no mouse, so there is nothing to skip.
+	public void SetSkipMouseRotation(bool skip) { }
 
 	void Update() {
 		if (VRMT_GameController.VrActive && VRMT_GameController.PlayerYawEnabled)

@@ -1,2 +1,2 @@
 // Stand-in for the Sixense (Razer Hydra) Unity plugin: the controller buttons.
-public enum SixenseButtons { START, ONE, TWO, THREE, FOUR, BUMPER, JOYSTICK, TRIGGER }
+public enum SixenseButtons { START, ONE, TWO, BUMPER }

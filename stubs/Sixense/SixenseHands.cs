@@ -1,2 +1,2 @@
 // Stand-in for the Sixense (Razer Hydra) Unity plugin: which hand a controller is.
-public enum SixenseHands { UNKNOWN, LEFT, RIGHT }
+public enum SixenseHands { LEFT, RIGHT }

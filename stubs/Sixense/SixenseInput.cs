@@ -10,8 +10,8 @@ public class SixenseInput : MonoBehaviour {
 		public Vector3 Position { get; private set; }
 		public Quaternion Rotation { get; private set; }
 
-		bool[] buttons = new bool[8];
-		bool[] prevButtons = new bool[8];
+		bool[] buttons = new bool[4];
+		bool[] prevButtons = new bool[4];
 
 		public Controller() { Rotation = Quaternion.identity; }
 
@@ -39,7 +39,7 @@ public class SixenseInput : MonoBehaviour {
 
 	// Null until the device is connected.
 	public static Controller GetController(SixenseHands hand) {
-		return hand == SixenseHands.LEFT ? left : hand == SixenseHands.RIGHT ? right : null;
+		return hand == SixenseHands.LEFT ? left : right;
 	}
 
 	void LateUpdate() {

@@ -14,13 +14,11 @@ namespace UnityEngine
 		AudioClip audioClip;
 		float sourceVolume = 1f;
 		float sourcePitch = 1f;
-		bool sourceLoop;
 		[NonSerialized] bool playing;
 
 		public AudioClip clip { get { return audioClip; } set { audioClip = value; } }
 		public float volume { get { return sourceVolume; } set { sourceVolume = Math.Max(0f, Math.Min(1f, value)); } }
 		public float pitch { get { return sourcePitch; } set { sourcePitch = value; } }
-		public bool loop { get { return sourceLoop; } set { sourceLoop = value; } }
 		public bool isPlaying { get { return playing; } }
 
 		public void Play() { playing = audioClip != null; }

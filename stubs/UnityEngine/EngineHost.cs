@@ -31,9 +31,7 @@ namespace UnityEngine
 		static HashSet<(Collider, Collider)> overlapSet = new HashSet<(Collider, Collider)>();
 		static int frame;
 		static double now;
-
-		public static int frameCount { get { return frame; } }
-		public static bool hasQuit { get; private set; }
+		static bool hasQuit;
 
 		static string[] BuiltinLayers()
 		{
@@ -138,37 +136,6 @@ namespace UnityEngine
 					inactive = go;
 			}
 			return inactive;
-		}
-
-		// Forgets the whole scene and every setting, for a fresh start in the same process.
-		public static void Reset()
-		{
-			foreach (GameObject go in objects)
-			{
-				go.destroyed = true;
-				foreach (Component c in go.components)
-					c.destroyed = true;
-			}
-			objects.Clear();
-			behaviours.Clear();
-			colliders.Clear();
-			cameras.Clear();
-			coroutines.Clear();
-			pendingDestroy.Clear();
-			pendingSet.Clear();
-			executionOrder.Clear();
-			overlapList.Clear();
-			overlapSet.Clear();
-			layerNames = BuiltinLayers();
-			loading = false;
-			frame = 0;
-			now = 0;
-			Time.time = 0f;
-			Time.deltaTime = 0f;
-			hasQuit = false;
-			Network.isServer = false;
-			Network.isClient = false;
-			RenderSettings.skybox = null;
 		}
 
 		// ---- registration and lifecycle ----

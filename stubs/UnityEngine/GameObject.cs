@@ -25,7 +25,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public string tag { get { return tagName; } set { tagName = value; } }
 		public bool activeSelf { get { return activeSelfRaw; } }
-		public bool activeInHierarchy { get { return activeInHierarchyRaw; } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public void SetActive(bool value)

@@ -33,7 +33,7 @@ namespace UnityEngine
 		public static void SetMouseButton(int button, bool down) { mouseButtons[button] = down; }
 
 		// called by the engine at the end of each frame
-		public static void EndFrame()
+		internal static void EndFrame()
 		{
 			keysBefore = new Dictionary<string, bool>(keys);
 			buttonsBefore = new Dictionary<string, bool>(buttons);

@@ -7,22 +7,15 @@ namespace UnityEngine
 {
 	public sealed class Network
 	{
-		public static bool isServer { get; internal set; }
-		public static bool isClient { get; internal set; }
-
 		public static NetworkPlayer[] connections { get { return new NetworkPlayer[0]; } }
 
 		public static NetworkConnectionError InitializeServer(int connections, int listenPort, bool useNat)
 		{
-			isServer = true;
-			isClient = false;
 			return NetworkConnectionError.NoError;
 		}
 
 		public static NetworkConnectionError Connect(string IP, int remotePort)
 		{
-			isClient = true;
-			isServer = false;
 			return NetworkConnectionError.NoError;
 		}
 	}
@@ -33,7 +26,7 @@ namespace UnityEngine
 
 		public void RPC(string name, RPCMode mode, params object[] args)
 		{
-			if (mode != RPCMode.All && mode != RPCMode.AllBuffered)
+			if (mode != RPCMode.All)
 				return;
 			foreach (Component c in gameObject.components.ToArray())
 			{
@@ -66,20 +59,13 @@ namespace UnityEngine
 
 	public enum RPCMode
 	{
-		Server,
-		Others,
 		OthersBuffered,
-		All,
-		AllBuffered
+		All
 	}
 
 	public enum NetworkConnectionError
 	{
-		NoError,
-		RSAPublicKeyMismatch,
-		CreateSocketOrThreadFailure,
-		AlreadyConnectedToAnotherServer,
-		ConnectionFailed
+		NoError
 	}
 
 	public struct NetworkPlayer

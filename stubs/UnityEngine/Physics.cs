@@ -142,18 +142,14 @@ namespace UnityEngine
 
 	public sealed class CharacterController : Collider
 	{
-		float ccRadius = 0.5f;
 		float ccHeight = 2f;
-		Vector3 ccCenter = new Vector3(0f, 0f, 0f);
 
-		public float radius { get { return ccRadius; } set { ccRadius = value; } }
 		public float height { get { return ccHeight; } set { ccHeight = value; } }
-		public Vector3 center { get { return ccCenter; } set { ccCenter = value; } }
 
 		internal override void LocalBox(out Vector3 c, out Vector3 halfSize)
 		{
-			c = ccCenter;
-			halfSize = new Vector3(ccRadius, ccHeight * 0.5f, ccRadius);
+			c = Vector3.zero;
+			halfSize = new Vector3(0.5f, ccHeight * 0.5f, 0.5f);
 		}
 
 		public bool isGrounded

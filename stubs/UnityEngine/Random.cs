@@ -1,16 +1,9 @@
-// Stand-in for the Unity engine (UnityEngine): random numbers from a seedable generator.
+// Stand-in for the Unity engine (UnityEngine): random numbers from a generator with a fixed seed.
 namespace UnityEngine
 {
 	public sealed class Random
 	{
-		static int seedValue = 12345;
-		static System.Random rng = new System.Random(seedValue);
-
-		public static int seed
-		{
-			get { return seedValue; }
-			set { seedValue = value; rng = new System.Random(value); }
-		}
+		static readonly System.Random rng = new System.Random(12345);
 
 		// max excluded; returns min when max <= min
 		public static int Range(int min, int max)

@@ -58,13 +58,6 @@ namespace UnityEngine
 
 		public Material() { }
 
-		public Material(Material source)
-		{
-			name = source.name;
-			materialColor = source.materialColor;
-			texture = source.texture;
-		}
-
 		public Color color { get { return materialColor; } set { materialColor = value; } }
 		public Texture mainTexture { get { return texture; } set { texture = value; } }
 	}
@@ -77,9 +70,7 @@ namespace UnityEngine
 	public sealed class Camera : Behaviour
 	{
 		internal const int ScreenWidth = 1280, ScreenHeight = 720;
-		float fov = 60f;
-
-		public float fieldOfView { get { return fov; } set { fov = value; } }
+		const float FieldOfView = 60f;
 
 		public static Camera main
 		{
@@ -92,7 +83,7 @@ namespace UnityEngine
 			}
 		}
 
-		float TanHalfFov { get { return (float)Math.Tan(fov * Math.PI / 360.0); } }
+		float TanHalfFov { get { return (float)Math.Tan(FieldOfView * Math.PI / 360.0); } }
 
 		public Ray ScreenPointToRay(Vector3 position)
 		{
