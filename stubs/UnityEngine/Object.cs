@@ -188,7 +188,7 @@ namespace UnityEngine
 			if (v == null || t.IsValueType || t == typeof(string))
 				return v;
 			Object o = v as Object;
-			if (o != null)
+			if ((object)o != null)
 			{
 				Object r;
 				return map.TryGetValue(o, out r) ? r : o;
