@@ -44,13 +44,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() where T : Component
 		{
-			foreach (Component c in components)
-			{
-				T t = c as T;
-				if ((object)t != null)
-					return t;
-			}
-			return null;
+			return (T)GetComponent(typeof(T));
 		}
 
 		internal Component GetComponent(Type type)
@@ -78,8 +72,7 @@ namespace UnityEngine
 					AddComponent(r.requiredType);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			AttachComponent(c);
-			if (!EngineHost.loading)
-				EngineHost.Activate(c);
+			EngineHost.Activate(c);
 			return c;
 		}
 

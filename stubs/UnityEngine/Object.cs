@@ -87,9 +87,8 @@ namespace UnityEngine
 			rt.localScale = st.localScale;
 			foreach (var p in pairs)
 				CopyFields(p.Key, p.Value, p.Key.GetType(), map, 0);
-			if (!EngineHost.loading)
-				foreach (var p in pairs)
-					EngineHost.Activate(p.Value);
+			foreach (var p in pairs)
+				EngineHost.Activate(p.Value);
 			return map[original];
 		}
 
