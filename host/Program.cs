@@ -119,10 +119,9 @@ static class Program
 			case "pose":
 				// Given in world space; the hands hang under the Hydra root.
 				Transform root = Scene.HydraRoot;
-				Quaternion inv = Quaternion.Inverse(root.rotation);
 				int n = TargetLength(c, 3);
 				Quaternion rot = c.Length > 3 + n ? Quaternion.Euler(F(c[3 + n]), F(c[4 + n]), F(c[5 + n])) : Quaternion.identity;
-				ctrl.SetPose(inv * (Target(c, 3) - root.position), inv * rot);
+				ctrl.SetPose(Local(root, Target(c, 3) - root.position), Quaternion.Inverse(root.rotation) * rot);
 				break;
 			case "trigger": ctrl.SetTrigger(F(c[3])); break;
 			case "joystick": ctrl.SetJoystick(F(c[3]), F(c[4])); break;
@@ -145,13 +144,18 @@ static class Program
 				// Given in world space; the hand reports its palm relative to the controller.
 				Leap.Hand hand = leapHands[side];
 				Transform t = controller.transform;
-				Quaternion inv = Quaternion.Inverse(t.rotation);
 				int n = TargetLength(c, 3);
-				hand.PalmPosition = inv * (Target(c, 3) - t.position);
+				hand.PalmPosition = Local(t, Target(c, 3) - t.position);
 				if (c.Length > 3 + n)
-					hand.PalmNormal = inv * new Vector3(F(c[3 + n]), F(c[4 + n]), F(c[5 + n]));
+					hand.PalmNormal = Local(t, new Vector3(F(c[3 + n]), F(c[4 + n]), F(c[5 + n])));
 				break;
 		}
+	}
+
+	/// <summary>A world-space direction turned into the transform's own axes.</summary>
+	static Vector3 Local(Transform t, Vector3 world)
+	{
+		return Quaternion.Inverse(t.rotation) * world;
 	}
 
 	/// <summary>A point: three numbers, or the name of an object (the longest run of words that names one).</summary>
