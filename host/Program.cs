@@ -21,7 +21,13 @@ static class Program
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--mode")
-				mode = (IOModeShortcut)Enum.Parse(typeof(IOModeShortcut), args[++i], true);
+			{
+				if (!Enum.TryParse(args[++i], true, out mode) || !Enum.IsDefined(typeof(IOModeShortcut), mode))
+				{
+					Console.WriteLine("Host: unknown mode " + args[i] + "; the modes are VR, ScreenAndMouse, None");
+					return 1;
+				}
+			}
 			else
 				input = new StreamReader(args[i]);
 		}
@@ -234,6 +240,9 @@ static class Program
 		Renderer renderer = t.GetComponent<Renderer>();
 		if (renderer && renderer.sharedMaterial)
 			line.Append(renderer.enabled ? " material " : " hidden material ").Append(renderer.sharedMaterial.name);
+		CurveObject curve = t.GetComponent<CurveObject>();
+		if (curve && curve.curvePath.Length > 0)
+			line.Append(" path ").Append(string.Join(" ", Array.ConvertAll(curve.curvePath, V)));
 		LineRenderer ray = t.GetComponent<LineRenderer>();
 		if (ray && ray.positionCount > 1)
 			line.Append(" line ").Append(V(ray.GetPosition(0))).Append(" to ").Append(V(ray.GetPosition(ray.positionCount - 1)));

@@ -160,7 +160,7 @@ public class VRMT_ButtonHandler
 		VRMT_Interface _interface = button.vrmtInterface;
 		// The index is relative to the current prop page; the prop selection also switches to the
 		// spraybeam tool.
-		if (propNum >= 0 &&	propNum < VRMT_Artpack.Props.Length && _interface != null)
+		if (propNum >= 0 && _interface != null && _interface.CurrentPropUi.NumPropsOnPrevPages + propNum < VRMT_Artpack.Props.Length)
 		{
 			_interface.SetSelected(ItemType.Prop, _interface.CurrentPropUi.NumPropsOnPrevPages + (int)propNum);
 			_interface.SetSelected(ItemType.Tool, VRMT_SpraybeamTool.toolNum);

@@ -69,10 +69,11 @@ public class VRMT_Entity : MonoBehaviour {
   }
 
   /// <summary>
-  /// Destroys every entity and replaces the container at once, so later Create calls parent to a
-  /// live object.
+  /// Destroys every entity and span point, and replaces the container at once, so later Create
+  /// calls parent to a live object.
   /// </summary>
   public static void DestroyAll() {
+    VRMT_SpanPointEntity.DestroyAll();
     if (entityContainer == null) {
       return;
     }

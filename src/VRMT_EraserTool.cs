@@ -32,9 +32,8 @@ public class VRMT_EraserTool : VRMT_Tool {
         if (vscpe) { vscpe.EraseSpanPoint(); }
 
         Destroy(hit.collider.gameObject);
-        // The curve is rebuilt after the point is removed. Destroy takes effect at frame end, so
-        // the rebuild may still see the point.
-        if (editingCurve != null) { editingCurve.UpdateCurve(); }
+        // Destroy takes effect at frame end, so the point leaves its curve before the rebuild.
+        if (editingCurve != null) { editingCurve.curveControlPoints.Remove(hit.collider.gameObject); editingCurve.UpdateCurve(); }
         originalMaterials.Clear();
 
         lastErasedTime = Time.time;

@@ -337,13 +337,19 @@ public class VRMT_Interface : MonoBehaviour
 	{
 		foreach (VRMT_Interface curInterface in allInterfaces)
 		{
-			// Hides the pack being left, if any, before showing the active one in every interface.
+			// Hides the pack being left, if any, with its selected icon, before showing the active one in
+			// every interface.
 			if (VRMT_Artpack.PreviousArtpack != null)
 			{
 				curInterface.propUIs[VRMT_Artpack.PreviousArtpack].DeactivateContainers();
+				curInterface.propUIs[VRMT_Artpack.PreviousArtpack].SetSelected(curInterface.selectedPropIdx, false);
 			}
 
 			curInterface.propUIs[VRMT_Artpack.ActiveArtpack].ActivateContainers();
+			// The selection stays within the active pack, at most its last prop as loading does, and
+			// shows its icon.
+			curInterface.selectedPropIdx = Mathf.Min(curInterface.selectedPropIdx, VRMT_Artpack.Props.Length - 1);
+			curInterface.propUIs[VRMT_Artpack.ActiveArtpack].SetSelected(curInterface.selectedPropIdx);
 		}
 	}
 	
@@ -469,13 +475,13 @@ public class ArtpackPropsUI
 		selectedPropIconsContainer.SetActive(false);
 	}
 
-	// Shows the selected suppliedTransIdx active prop icon.
-	public void SetSelected(int idx)
+	// Shows the selected suppliedTransIdx active prop icon, or hides it when not selected.
+	public void SetSelected(int idx, bool selected = true)
 	{
 		// Out-of-range indices are ignored, showing no icon.
 		if (idx < selectedPropIconsByIdx.Count)
 		{
-			selectedPropIconsByIdx[idx].SetActive(true);
+			selectedPropIconsByIdx[idx].SetActive(selected);
 		}
 	}
 

@@ -81,7 +81,7 @@ public class VRMT_Player : MonoBehaviour {
 
 	public static void ToggleWalkAndFly() {
 		// The options palette is closed before switching.
-		VRMT_UIController.me.optionsPalette.GetComponent<VRMT_UIPalette>().SetActive(false);	// a little cheap
+		VRMT_UIController.CloseOptionsPalette();
 		SetWalkOrFly(!Flying);
 	}
 	

@@ -32,8 +32,21 @@ public class VRMT_SpanPointEntity : VRMT_ConstraintListener {
 
 	private static Transform spanPointContainer;
 	public static Transform SpanPointContainer {
-		// Created lazily on first access and reused afterwards.
-		get { return spanPointContainer ?? (spanPointContainer = new GameObject("Span Point Container").transform); }
+		// Created lazily on first access and reused until destroyed.
+		get { return spanPointContainer != null ? spanPointContainer : (spanPointContainer = new GameObject("Span Point Container").transform); }
+	}
+
+	/// <summary>
+	/// Destroys every span point with its wall pieces, which hang outside the container; the next
+	/// access makes a new container.
+	/// </summary>
+	public static void DestroyAll() {
+		if (spanPointContainer == null)
+			return;
+		foreach (VRMT_SpanPointEntity spanPoint in spanPointContainer.GetComponentsInChildren<VRMT_SpanPointEntity>())
+			spanPoint.DestroyPieces();
+		Destroy(spanPointContainer.gameObject);
+		spanPointContainer = null;
 	}
 
 	private int pieceCount = 0;

@@ -52,9 +52,15 @@ public class VRMT_UIController : MonoBehaviour
 		buttonNormalMat = VRMT_GameController.me.uiSettings.screenNormalMaterial;
 	}
 	
+	/// <summary>
+	/// Closes options as its toggle does: through the palette, showing the floating interface again
+	/// unless both Hydra controllers are in use.
+	/// </summary>
 	public static void CloseOptionsPalette()
 	{
-		me.optionsPalette.SetActive(false);
+		me.optionsPalette.GetComponent<VRMT_UIPalette>().SetActive(false);
+		if (VRMT_FloatingInterface.me)
+			VRMT_FloatingInterface.me.gameObject.SetActive(!VRMT_GameController.HydraConnectedAndInitialized);
 	}
 	
 	public static void SetFlyWalkButtonText(bool showFly)

@@ -121,6 +121,8 @@ public class DeviceTests
 			Assert.True(m.Success);
 			Assert.Equal(m.Groups[1].Value, m.Groups[2].Value);
 		}
+		// The options button sits on each wrist as its other buttons, so it covers none of them.
+		Assert.Equal(2, run.Lines("Wrist Toggle Options (").Count(l => !l.Contains(" scale ")));
 	}
 
 	[Theory]
@@ -249,9 +251,16 @@ public class DeviceTests
 	[InlineData("VR", "Gaze Reticle|Hydra Input|Leap Input", "Crosshair")]
 	[InlineData("ScreenAndMouse", "Crosshair", "Gaze Reticle|Hydra Input|Leap Input")]
 	[InlineData("None", "Gaze Reticle|Hydra Input|Leap Input|Crosshair|VRcade Input", "")]
+	[InlineData("Rift", null, null)]
 	public void HardwareModeShortcuts_SetWhichModesAreOn(string mode, string on, string off)
 	{
 		var run = HostRun.Start("frames 2\nprint Player\nprint Gaze Reticle\n", mode);
+		if (on == null)
+		{
+			Assert.Equal("Host: unknown mode Rift; the modes are VR, ScreenAndMouse, None", run.Output.Trim());
+			Assert.NotEqual(0, run.ExitCode);
+			return;
+		}
 		foreach (string name in on.Split('|'))
 			Assert.Matches("\n *" + name + " \\(", run.Output);
 		foreach (string name in off.Split('|').Where(n => n != ""))

@@ -12,6 +12,7 @@ public class HostRun
 {
 	public string Dir { get; private set; }
 	public string Output { get; private set; }
+	public int ExitCode { get; private set; }
 
 	public static HostRun Start(string commands, string mode = null, params string[] files)
 	{
@@ -33,6 +34,7 @@ public class HostRun
 		{
 			run.Output = p.StandardOutput.ReadToEnd();
 			p.WaitForExit();
+			run.ExitCode = p.ExitCode;
 		}
 		return run;
 	}

@@ -60,7 +60,7 @@ public class InterfaceTests
 	public void PalettesOpenClosePagePickPropAndHide()
 	{
 		var run = Run(null, "key space", "click Toggle Prop Palette", "click Toggle Tool Palette", "click Tool Button 3",
-			"click Next Prop Page", "print Prop Palette", "click Prop Button 0", "status",
+			"click Next Prop Page", "print Prop Palette", "click Prop Button 0", "click Prop Button 1", "status",
 			"key space", "print Floating Interface", "key space", "print Floating Interface",
 			"click Toggle Prop Palette", "click Toggle Options", "print Floating Interface",
 			"click Show Options Page 2", "print Options Pages", "click Close Options", "print Floating Interface");
@@ -69,7 +69,7 @@ public class InterfaceTests
 		Assert.Contains("Prev Prop Page", props);
 		Assert.DoesNotContain("Next Prop Page", props);
 		Assert.DoesNotContain("Rock(Clone)", props);
-		// The prop on page 2 is picked with the spraybeam
+		// The prop on page 2 is picked with the spraybeam; its empty slot picks nothing
 		run.Has("Status: Floating Interface tool 0 prop 3");
 
 		string[] face = Blocks(run, "Floating Interface");
@@ -89,10 +89,12 @@ public class InterfaceTests
 	[Fact]
 	public void SwitchArtpackKeepsEntitiesAndSwapsEnvironmentSkyIconsMusicAndFlyLoop()
 	{
+		const string selected = "print Floating Interface/Selected Prop Icons Container Container";
 		var run = Run(null, "aim 0 0 10", "mouse 0 down", "frames 3", "mouse 0 up", "key f", "key space",
+			"click Toggle Prop Palette", "click Next Prop Page", "click Prop Button 0",
 			"click Toggle Options", "click Show Options Page 2", "click Show Artpacks Button", "click Forest Pack Button", "frames 40",
 			"status", "print Entity Container", "print Static Environment", "print Forest Pack(Clone)", "print Stone Pack(Clone)",
-			"print Prop Button Icons Container Container");
+			"print Prop Button Icons Container Container", selected, "click Stone Pack Button", selected);
 		run.Has("Status: skybox Forest Pack Sky");
 		run.Has("Status: artpack Forest Pack(Clone)");
 		string entities = Blocks(run, "Entity Container")[0];
@@ -109,6 +111,12 @@ public class InterfaceTests
 		string icons = Blocks(run, "Prop Button Icons Container Container")[0];
 		Assert.Contains("Tree(Clone)", icons);
 		Assert.DoesNotContain("Rock(Clone)", icons);
+		// The Fence (prop 3) becomes the 3-prop pack's last, the Log, which stays picked on the way back.
+		run.Has("Status: Floating Interface tool 0 prop 2");
+		string[] shown = Blocks(run, "Selected Prop Icons Container Container");
+		Assert.Contains("Log(Clone)(Clone)", shown[0]);
+		Assert.Contains("Lamp(Clone)(Clone)", shown[1]);
+		Assert.DoesNotContain("Fence", shown[1]);
 	}
 
 	[Fact]
@@ -126,7 +134,8 @@ public class InterfaceTests
 			"click Reset Button", "status", "click Terrain Button", "status", "print Terrain Container", "print Fly Walk Button",
 			"click Terrain Button", "print Terrain Container", "click Shadows Button", "click Shadows Button", "click Invert Flying Button",
 			"click Grid Snapping Button", "click Leap Hand Button", "click Tutorial Button", "click Save On Quit Button",
-			"status", "print Options Page 1", "print Tutorial And Helpers", "click Fly Walk Button", "status", "print Fly Walk Button");
+			"status", "print Options Page 1", "print Tutorial And Helpers", "click Fly Walk Button", "status", "print Fly Walk Button",
+			"print Floating Interface");
 		string[] player = run.Lines("Status: player");
 		Assert.Contains("yaw 30.0 walking", player[0]);
 		Assert.Contains("yaw 0.0 walking", player[1]);
@@ -148,6 +157,8 @@ public class InterfaceTests
 		string[] flyWalk = Blocks(run, "Fly Walk Button");
 		Assert.Single(flyWalk);
 		Assert.Contains("Fly Text", flyWalk[0]);
+		// Fly/Walk closes options as their toggle does, bringing the floating interface back.
+		Assert.Single(Blocks(run, "Floating Interface"));
 		run.Has("Will save on quit: True");
 		Assert.Contains("\"formatVersion\":2", run.Read("vrmt-scene.json.txt"));
 	}

@@ -74,12 +74,15 @@ public class SaveLoadTests
 	[Fact]
 	public void SpanPointLinksToLaterPointsAreRebuilt()
 	{
-		var run = HostRun.Start("frames 2\nprint Span Point Container\n", null, Scene, V2);
+		var run = HostRun.Start("frames 2\nprint Span Point Container\nkey space\nclick Toggle Options\nclick Load Scene Button\nprint\n", null, Scene, V2);
 		run.HasNot("missing key");
 		var walls = run.Lines("Whole Span Collider(Clone)");
-		Assert.Equal(2, walls.Length);
+		Assert.Equal(4, walls.Length);
 		Assert.Contains("(1.50, 0.00, 5.00) scale (0.20, 2.00, 3.00)", walls[0]);
 		Assert.Contains("(3.00, 0.00, 6.50) scale (0.20, 2.00, 3.00)", walls[1]);
+		// The load button replaces the walls with their pieces, and closes options as their toggle does.
+		Assert.Equal(6, run.Lines("Stone Wall(Clone)").Length);
+		run.Has("\nFloating Interface (");
 	}
 
 	[Theory]

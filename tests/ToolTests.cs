@@ -194,6 +194,7 @@ public class ToolTests
 			+ Trigger("0") + "hydra right pose 0.3 2.2 0.6\nframes 2\n" + Gaze("Right Wrist Tool Button 3") + "hydra right pose 0.3 1 0.4 10 20 0\n" + Trigger("1") + Trigger("0") + "print Curve\n", "VR");
 		run.Has("eraser at (2.24, 0, 5.73)");
 		Assert.Equal(2, run.Lines("Curve Control Point").Length);
+		Assert.EndsWith("material Curve path (0.30, 0.00, 6.07) (3.95, 0.00, 4.74)", run.Lines("Curve (").Single());
 	}
 
 	[Fact]
