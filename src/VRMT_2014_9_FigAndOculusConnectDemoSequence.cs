@@ -106,6 +106,9 @@ public class VRMT_2014_9_FigAndOculusConnectDemoSequence: VRMT_DemoSequence
     }
     if (sender is VRMT_MoveTool)
     {
+      // A second press stops the hold of the first, whose handle is replaced below.
+      if (args.state == State.On && moveToolHoldRoutine != null)
+        this.StopCoroutine(moveToolHoldRoutine);
       if (waitingForFunc[WaitForStartMovingProp])
       {
         if (args.state == State.On)

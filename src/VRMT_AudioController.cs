@@ -228,8 +228,9 @@ public class VRMT_AudioController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// When both artpacks share a music clip, the track keeps playing. Otherwise the old music
-	/// fades out fully before the new controller's StartMusic runs, so the two never overlap.
+	/// When both artpacks share a music clip, the track keeps playing and the new controller takes
+	/// over its source. Otherwise the old music fades out fully before the new controller's
+	/// StartMusic runs, so the two never overlap.
 	/// </summary>
 	public static void SwitchArtpackAudio() {
 		VRMT_AudioController previousArtpackAudioController = VRMT_Artpack.PreviousArtpack.audioController;
@@ -237,6 +238,8 @@ public class VRMT_AudioController : MonoBehaviour {
 		if (previousArtpackAudioController.music.clip != audioController.music.clip) {
 			Action startNewMusicFn = new Action(audioController.StartMusic);
 			VRMT_AudioController.StartFade(previousArtpackAudioController.music, true, 1f, 0.05f, startNewMusicFn);
+		} else {
+			audioController.music = previousArtpackAudioController.music;
 		}
 		audioController.switchToArtpackSound.Play();
 		// The fly loop is handed over only if it was playing, which keeps the flying sound

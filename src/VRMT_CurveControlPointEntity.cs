@@ -47,8 +47,8 @@ public class VRMT_CurveControlPointEntity : VRMT_Entity {
   /// </summary>
   public IEnumerator WhileSelected() {
     while (selected) {
-      // Uses the cached field, so curve must have been read at least once before this runs.
-      _curve.UpdateCurve();
+      // Reads the property, which fills the cached field when it is still empty.
+      curve.UpdateCurve();
       yield return null;
     }
 
@@ -63,7 +63,7 @@ public class VRMT_CurveControlPointEntity : VRMT_Entity {
     base.SetSelected();
     selected = true;
     StartCoroutine(WhileSelected());
-    // Reading curve here fills _curve, which the following line and the coroutine rely on.
+    // Reading curve here fills _curve, which the following line relies on.
     curve.curveMat.color -= EditingTint;
     _curve.UpdateCurve();
   }

@@ -122,6 +122,9 @@ public class VRMT_DemoSequence : MonoBehaviour
 
 	public static void ToggleTutorialActive()
 	{
+		// The pending coroutines of the shown message are stopped, as on NextMessage.
+		me.StopAllCoroutines();
+
 		ShowingTutorial = !ShowingTutorial;
 
 		// Visibility is updated before redisplay; showing again uses immediately so the message

@@ -268,11 +268,11 @@ public class VRMT_EntitySaveLoad {
                 rot.HasFields(new string[] { "x", "y", "z", "w" }) &&
                 scale.HasFields(new string[] { "x", "y", "z" })) {
 
-                // Create can return null for a prefab without VRMT_Entity, and the next line would
-                // then throw.
+                // Create returns null for a prefab without VRMT_Entity; that entity is skipped.
                 Transform entityTrans = VRMT_Entity.Create((int)entity.GetField("propIdx").n,
                   new Vector3(pos.GetField("x").n, pos.GetField("y").n, pos.GetField("z").n),
                   new Quaternion(rot.GetField("x").n, rot.GetField("y").n, rot.GetField("z").n, rot.GetField("w").n));
+                if (entityTrans == null) continue;
 
                 entityTrans.localScale = new Vector3(scale.GetField("x").n, scale.GetField("y").n, scale.GetField("z").n);
 

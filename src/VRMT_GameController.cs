@@ -138,9 +138,8 @@ public class VRMT_GameController : MonoBehaviour
 	
 	void SetupIOHardwareModes()
 	{
-		// With no shortcut chosen, the modes keep their inspector settings.
-		if (ioModeShortcut == IOModeShortcut.None) return;
-		
+		// With no shortcut chosen, the switch below changes nothing and the modes keep their
+		// inspector settings.
 		VrActive = false;
 		
 		switch (ioModeShortcut)

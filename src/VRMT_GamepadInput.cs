@@ -13,13 +13,13 @@ public class VRMT_GamepadInput : VRMT_HardwareInput {
 	private static bool gamepadActive;
 
 	/// <summary>
-	/// Without a floating interface this component is removed, yet the assignments below still run
-	/// on the missing interface.
+	/// Without a floating interface this component is removed before anything is assigned.
 	/// </summary>
 	void Awake() {
 		if (!VRMT_FloatingInterface.me) {
 			Debug.LogWarning ("No floating interface for GamepadInput, aborting gamepad!");
 			Destroy (this);
+			return;
 		}
 
 		assumedInterface = VRMT_FloatingInterface.me;

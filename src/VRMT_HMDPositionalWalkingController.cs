@@ -42,8 +42,8 @@ public class VRMT_HMDPositionalWalkingController : MonoBehaviour {
 
 		// move only when leaning far enough and nothing is in the way
 		if (moveDirection.magnitude > noMoveRange && !Physics.Raycast(transform.position, moveDirection, forwardCollisionCheckDistance, VRMT_Layers.EntityMask)) {
-			// The small upward nudge keeps the character from catching on the ground.
-			transform.position += moveDirection * Time.deltaTime + Vector3.up * 0.1f;
+			// The small upward nudge, 0.1 a second, keeps the character from catching on the ground.
+			transform.position += (moveDirection + Vector3.up * 0.1f) * Time.deltaTime;
 		}
 	}
 }

@@ -39,6 +39,9 @@ public class VRMT_LeapHandModel : SkeletalHand {
 
 	private bool hasTeleportedForThisFist;
 
+	// one tool coroutine per fist of the non-aiming hand
+	private bool hasStartedToolForThisFist;
+
 	// start only once
 	private bool hasSetup;
 
@@ -167,8 +170,12 @@ public class VRMT_LeapHandModel : SkeletalHand {
 		} else if (!assumedInterface.IsToolDown) {
 
 			if (VRMT_LeapInput.leapDoMethod == LeapDoMethod.DropTool) {
-				if (hand_.SphereRadius <= FistSphereRadius) {
+				if (!hasStartedToolForThisFist && hand_.SphereRadius <= FistSphereRadius) {
 					StartCoroutine(DoToolWhileFisting());
+					hasStartedToolForThisFist = true;
+				}
+				else if (hand_.SphereRadius > FistSphereRadius) {
+					hasStartedToolForThisFist = false;
 				}
 			}
 		}

@@ -66,6 +66,9 @@ public class VRMT_NextButtonGazeSelect : MonoBehaviour
 					Debug.LogError("Something went wrong in the bullshity look button, you don't say?! Unsupported button name.");
 					break;
 				}
+
+				// A gaze that stays on the button starts a new hold.
+				startGazeTime = Time.time;
 			}
 		}
 		else if (IsGazing)

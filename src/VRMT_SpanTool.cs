@@ -361,8 +361,8 @@ public class VRMT_SpanTool : VRMT_Tool
 			break;
 
 		case StartFrom.Span:
-			//If we're sketching a span from a point on another span
-			if (Physics.Raycast(hit.point, hit.collider.transform.up * -1, out spanToTerrainHit, Mathf.Infinity, VRMT_Layers.TerrainMask)) 
+			//If we're sketching a span from a point on another span, and the cursor is on a span
+			if (hit.collider.GetComponent<VRMT_Span>() != null && Physics.Raycast(hit.point, hit.collider.transform.up * -1, out spanToTerrainHit, Mathf.Infinity, VRMT_Layers.TerrainMask)) 
 			{
 				//Put it on the terrain at the other end.
 				endTrans.position = GetPointAlongSpan(hit.collider.GetComponent<VRMT_Span>(), spanToTerrainHit);
@@ -514,7 +514,9 @@ public class VRMT_SpanTool : VRMT_Tool
 					//turn off the terrain connection.
 					snapToExistingPoint.WholeSpanColliderTrans.gameObject.layer = VRMT_Layers.SpanNum;
 				}
-				else
+				// A backwards sketch has no end to join onto a point that already has a next, so it
+				// is left unjoined.
+				else if (!makingSpanFromPointBackwards)
 				{
 					//It is stringed in between itself and the existing point, so we need to destroy the line we were sketching so that it "merges" as much as
 					//possible with the existing wall.

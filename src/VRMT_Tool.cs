@@ -197,6 +197,15 @@ public class VRMT_Tool : MonoBehaviour
       displayTrans.gameObject.SetActive(false);
 
       ResetPreviousMaterials();
+
+      // The hovered entity is let go, so hovering it again highlights it.
+      if (lastHoveredTrans != null)
+      {
+        VRMT_Entity prevHoveredEntity = lastHoveredTrans.GetComponent<VRMT_Entity>();
+        if (prevHoveredEntity)
+          prevHoveredEntity.SetUnselected();
+        lastHoveredTrans = null;
+      }
     }
   }
 
@@ -283,9 +292,8 @@ public class VRMT_Tool : MonoBehaviour
           displayTrans.gameObject.SetActive(true);
         
         displayTrans.position = hit.point;
-        // Treats the normal's components as Euler angles in degrees; a normal of (0,1,0) becomes a
-        // 1-degree turn about Y.
-        displayTrans.rotation = Quaternion.Euler(hit.normal);
+        // The reticle's forward faces along the surface normal.
+        displayTrans.rotation = Quaternion.LookRotation(hit.normal);
       } 
       else if (displayTrans.gameObject.activeSelf)
       {

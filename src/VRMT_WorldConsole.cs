@@ -35,7 +35,13 @@ public class VRMT_WorldConsole : MonoBehaviour {
 	/// </summary>
 	public static void Log(string message, Object target = null, LogType logType = LogType.Log)
 	{
-		Debug.Log("WC.Log: " + message + (target != null ? " (on " + target.name : string.Empty), target);
+		string line = "WC.Log: " + message + (target != null ? " (on " + target.name : string.Empty);
+		if (logType == LogType.Error)
+			Debug.LogError(line, target);
+		else if (logType == LogType.Warning)
+			Debug.LogWarning(line, target);
+		else
+			Debug.Log(line, target);
 		
 		if (!me) return;
 		

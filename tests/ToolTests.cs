@@ -210,10 +210,12 @@ public class ToolTests
 	[Fact]
 	public void SpanToolSplitsAWallFromAPointOnIt()
 	{
-		var run = HostRun.Start(Walls(null) + Drag("-1 1 10", "1 1 10") + "print Span Point Container\n");
+		var run = HostRun.Start(Walls(null) + Drag("-1 1 10", "1 1 10") + "print Span Point Container\n" + Drag("0 1 10", "2 0 10"));
 		run.Has("Whole Span Collider(Clone) (-1.49, 0.00, 10.00) scale (0.20, 2.00, 1.01)");
 		run.Has("Whole Span Collider(Clone) (0.00, 0.00, 10.00) scale (0.20, 2.00, 1.98)");
 		run.Has("Whole Span Collider(Clone) (1.50, 0.00, 10.00) scale (0.20, 2.00, 1.01)");
+		// A drag from the wall over its end point finds no wall under the cursor.
+		run.HasNot("NullReferenceException");
 	}
 
 	[Fact]
@@ -231,10 +233,12 @@ public class ToolTests
 	}
 
 	[Fact]
-	public void SpanToolLeavesAWallUnjoinedOnTheEndOfAnother()
+	public void SpanToolLeavesAWallUnjoinedOnTheEndOrStartOfAnother()
 	{
-		var run = HostRun.Start(Walls(null) + Drag("4 0 7", "6 0 7") + Drag("6 0 7", "2 0 10"));
+		var run = HostRun.Start(Walls(null) + Drag("4 0 7", "6 0 7") + Drag("6 0 7", "2 0 10") + Drag("-2 0 10", "4 0 7") + "print Span Point Container\n");
 		run.Has("WC.Log: That last span didn't connect. Sorry about that.");
+		// Backwards from a start onto another wall's start: both walls stay as they were.
+		run.Has("Span Point(Clone) (-2.00, 0.00, 10.00) material Blank\n    Whole Span Collider(Clone) (0.00, 0.00, 10.00) scale (0.20, 2.00, 4.00)");
 	}
 
 	[Fact]
