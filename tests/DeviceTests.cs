@@ -126,15 +126,15 @@ public class DeviceTests
 	}
 
 	[Theory]
-	[InlineData("VR", 8f)]
-	[InlineData("None", 8f)]
-	public void Turning_ByThePlayerControllerWithHeadsetAndYawEnabledElseDirectly(string mode, float afterLock)
+	[InlineData("VR")]
+	[InlineData("None")]
+	public void Turning_ByThePlayerControllerWithHeadsetAndYawEnabledElseDirectly(string mode)
 	{
 		const string Turn = "hydra right joystick 1 0\nframes 10\nhydra right joystick 0 0\nframes 1\nstatus\n";
 		var run = HostRun.Start(Hydra + Turn + "key f10\n" + Turn + "key f10\n" + Turn, mode);
 		// F10 locks the yaw only where the player controller applies it; with no shortcut the
 		// inspector's modes apply, the headset among them.
-		Assert.Equal(new[] { 8f, afterLock, afterLock + 8 }, new[] { 0, 1, 2 }.Select(i => Player(run, i)[3]));
+		Assert.Equal(new[] { 8f, 8f, 16f }, new[] { 0, 1, 2 }.Select(i => Player(run, i)[3]));
 	}
 
 	[Fact]
