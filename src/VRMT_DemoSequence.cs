@@ -268,4 +268,14 @@ public class VRMT_DemoSequence : MonoBehaviour
 		VRMT_Player.onFly -= OnStartedFlying;
 		VRMT_Player.onFly += OnStartedFlying;
 	}
+
+	// Lets go of the tut message events so a destroyed tutorial's handlers no longer run.
+	void OnDestroy()
+	{
+		VRMT_Tool.ToolStateChanged -= OnToolStateChanged;
+		VRMT_ButtonHandler.ButtonPressed -= OnButtonPressed;
+		VRMT_Tool.SettingsPanelCreated -= OnSettingsPanelCreated;
+		VRMT_Player.onRecalibrate -= OnRecalibrated;
+		VRMT_Player.onFly -= OnStartedFlying;
+	}
 }
