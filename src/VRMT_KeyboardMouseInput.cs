@@ -28,7 +28,7 @@ public class VRMT_KeyboardMouseInput : VRMT_HardwareInput {
 	private float rotationY;
 
 	[SerializeField]
-	private Vector2 crosshairMoveSensitivity = new Vector2(10, 10);
+	private Vector2 crosshairMoveSensitivity = new Vector2(1f / 6, 1f / 6);
 
 	void Start() {
 		this._interface = VRMT_FloatingInterface.me;
@@ -76,9 +76,9 @@ public class VRMT_KeyboardMouseInput : VRMT_HardwareInput {
 			if (Input.GetMouseButtonDown(1)) {
 				VRMT_Player.SetMouseLookEnabled(false);
 			} else if (Input.GetMouseButton(1)) {
-				// Scaled by frame time so the crosshair moves the same on any frame rate.
-				crosshair.localPosition += Vector3.up * Input.GetAxis ("Mouse Y") * crosshairMoveSensitivity.y * Time.deltaTime
-					+ Vector3.right * Input.GetAxis ("Mouse X") * crosshairMoveSensitivity.x * Time.deltaTime;
+				// The mouse axes are already this frame's movement, so the crosshair moves the same on any frame rate.
+				crosshair.localPosition += Vector3.up * Input.GetAxis ("Mouse Y") * crosshairMoveSensitivity.y
+					+ Vector3.right * Input.GetAxis ("Mouse X") * crosshairMoveSensitivity.x;
 			} else if (Input.GetMouseButtonUp(1)) {
 				VRMT_Player.SetMouseLookEnabled(true);
 				crosshair.localPosition = new Vector3(0, 0, crosshair.localPosition.z);
