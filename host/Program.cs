@@ -1,6 +1,7 @@
 // The start: does the engine's part for the scripts. It loads the scene, runs the frame loop at a
-// fixed step and feeds device input from commands, one a line, read from standard input or from a
-// file named on the command line. Usage: VRMT.Host [--mode VR|ScreenAndMouse|None] [commands.txt]
+// set rate (60 frames a second unless told) and feeds device input from commands, one a line, read
+// from standard input or from a file named on the command line.
+// Usage: VRMT.Host [--mode VR|ScreenAndMouse|None] [commands.txt]
 using System;
 using System.Globalization;
 using System.IO;
@@ -10,7 +11,7 @@ using UnityEngine.UI;
 
 static class Program
 {
-	const float Step = 1f / 60f;
+	static float Step = 1f / 60f;
 	static bool loaded;
 	static IOModeShortcut mode = IOModeShortcut.ScreenAndMouse;
 	static Leap.Hand[] leapHands = new Leap.Hand[2];
@@ -89,6 +90,7 @@ static class Program
 		{
 			case "frames": Frames(int.Parse(c[1])); break;
 			case "wait": Frames((int)Math.Round(F(c[1]) / Step)); break;
+			case "fps": Step = 1f / F(c[1]); break;
 			case "key": Input.SetKey(c[1], true); Frames(1); Input.SetKey(c[1], false); Frames(1); break;
 			case "keydown": Input.SetKey(c[1], true); break;
 			case "keyup": Input.SetKey(c[1], false); break;

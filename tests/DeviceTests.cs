@@ -39,11 +39,11 @@ public class DeviceTests
 	public void KeyboardAndMouse_RightDragMovesCrosshairAndCursorModeLeavesToolAndLook()
 	{
 		var run = HostRun.Start("frames 2\nmouse 1 down\nframes 1\nmousemove 3 6\nframes 2\nmousemove 0 0\nstatus\nprint Crosshair\n" +
-			"mouse 1 up\nframes 1\nprint Crosshair\n" +
+			"fps 30\nmousemove 3 6\nframes 2\nmousemove 0 0\nprint Crosshair\nfps 60\nmouse 1 up\nframes 1\nprint Crosshair\n" +
 			"key space\naim 0 0 8\nmouse 0 down\nframes 3\nmouse 0 up\nmousemove 1 0\nframes 2\nmousemove 0 0\nstatus\n");
-		// Held: the crosshair moves by the axes times sensitivity each frame, the view stays.
+		// Held: the crosshair moves by the axes times sensitivity each frame, at any frame rate; the view stays.
 		Assert.Equal(0f, Player(run, 0)[3]);
-		Assert.Equal(new[] { "Crosshair (1.00, 3.70, 2.00)", "Crosshair (0.00, 1.70, 2.00)" }, run.Lines("Crosshair ("));
+		Assert.Equal(new[] { "Crosshair (1.00, 3.70, 2.00)", "Crosshair (2.00, 5.70, 2.00)", "Crosshair (0.00, 1.70, 2.00)" }, run.Lines("Crosshair ("));
 		// Cursor mode: no tool and no mouselook.
 		Assert.Equal(0f, Player(run, 1)[3]);
 		run.HasNot("createObject");
