@@ -48,7 +48,7 @@ public class VRMT_WorldConsole : MonoBehaviour {
 		consoleText.text += "\n" + message;
 		
 		// While the console is visible, pending hide coroutines are stopped and the text is shown
-		// again.
+		// again until the delay has passed.
 		if (me.container.activeSelf)
 		{
 			if (VRMT_AudioController.me)
